@@ -1,0 +1,17 @@
+using System.Data.OleDb;
+using System.Windows.Forms;
+using CALVADOR.Library.Interface;
+using CALVADOR.Library.File;
+using CALVADOR.Library.Common;
+
+namespace CALVADOR.Library.Data
+{
+	public enum DataBaseType 
+	{ 
+		/// <summary>
+		/// Explicit values start at 1, so a default zero matches neither member.
+		/// </summary>
+		MSSQL = 1,
+		OLEDB = 2
+	}
+}

@@ -1,0 +1,13 @@
+using System.Security.Cryptography;
+using CALVADOR.Library.Utility;
+using CALVADOR.Library.File;
+using CALVADOR.Library.Common;
+
+namespace CALVADOR.Library.Download
+{
+	/// <summary>
+	/// Handlers follow the standard sender plus event-args pattern.
+	/// </summary>
+	public delegate void DownloadFailedEventHandler(object sender, DownloadFailedEventArgs e);
+	public delegate void DownloadCompleteEventHandler(object sender, DownloadCompleteEventArgs e);
+}
