@@ -1,8 +1,5 @@
 using System.Data.OleDb;
 using System.Windows.Forms;
-using CALVADOR.Library.Interface;
-using CALVADOR.Library.File;
-using CALVADOR.Library.Common;
 
 namespace CALVADOR.Library.Data
 {

@@ -1,7 +1,5 @@
 using System.Security.Cryptography;
 using CALVADOR.Library.Utility;
-using CALVADOR.Library.File;
-using CALVADOR.Library.Common;
 
 namespace CALVADOR.Library.Download
 {

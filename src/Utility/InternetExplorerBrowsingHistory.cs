@@ -3,9 +3,7 @@ using System.Net;
 using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using CALVADOR.Library.File;
 using System.Security.Cryptography;
-using CALVADOR.Library.Common;
 
 namespace CALVADOR.Library.Utility
 {
