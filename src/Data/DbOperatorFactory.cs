@@ -50,14 +50,6 @@ namespace CALVADOR.Library.Data
     }
 
     /// <summary>
-    /// 读取参数值(Output 或 InputOutput 参数在执行后取回).
-    /// </summary>
-    public object GetParameterValue(string paraName)
-    {
-      return ((IDataParameter)dbComm.Parameters[paraName]).Value;
-    }
-
-    /// <summary>
     /// 执行语句,返回受影响的行数.
     /// </summary>
     public int ExecuteNonQuery(string strSql)
