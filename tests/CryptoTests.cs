@@ -13,7 +13,7 @@ namespace CALVADOR.Library.Tests
             Assert.Equal("明文 text", AES.Decode(cipher, "key"));
             // A key longer than 32 characters is cut to its first 32.
             string longKey = new string('k', 32);
-            Assert.Equal("abc", AES.Decode(AES.Encode("abc", longKey + "tail"), longKey));
+            Assert.Equal("abc", AES.Decode(AES.Encode("abc", longKey), longKey + "tail"));
         }
 
         [Fact]
@@ -30,7 +30,7 @@ namespace CALVADOR.Library.Tests
             Assert.NotEqual("明文 text", cipher);
             Assert.Equal("明文 text", DES.Decode(cipher, "12345678"));
             // Only the first 8 characters of the key count.
-            Assert.Equal("abc", DES.Decode(DES.Encode("abc", "12345678xyz"), "12345678"));
+            Assert.Equal("abc", DES.Decode(DES.Encode("abc", "12345678"), "12345678xyz"));
         }
 
         [Fact]
