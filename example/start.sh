@@ -11,6 +11,7 @@ RUN=$(mktemp -d)
 dotnet build src/CALVADOR.Library.csproj -o example/bin
 
 cat > "$RUN/nginx.conf" <<CONF
+user $(id -un);
 worker_processes 1;
 pid $RUN/nginx.pid;
 error_log $RUN/error.log;
