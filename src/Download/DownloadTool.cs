@@ -47,12 +47,13 @@ namespace CALVADOR.Library.Download
         /// </summary>
         public void Process()
         {
+            HttpWebResponse resp = null;
             try
             {
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(m_downloadParam.Url);
                 // GetResponse throws WebException for 4xx/5xx responses, so any non-success status
                 // ends up in the WebException handler rather than continuing here.
-                HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
+                resp = (HttpWebResponse)req.GetResponse();
 
                 Stream stream = resp.GetResponseStream();
 
@@ -82,9 +83,10 @@ namespace CALVADOR.Library.Download
                 {
                     // append is false, so an existing file is overwritten; the text is re-encoded
                     // from the source charset to UTF-8.
-                    StreamWriter sw = new StreamWriter(m_downloadParam.SaveFile,false, System.Text.Encoding.UTF8);
-                    sw.Write(content);
-                    sw.Close();
+                    using (StreamWriter sw = new StreamWriter(m_downloadParam.SaveFile,false, System.Text.Encoding.UTF8))
+                    {
+                        sw.Write(content);
+                    }
 
                     Utility.Utils.DebugDump(string.Format("将{0}写入文件{1}.", m_downloadParam.Url, m_downloadParam.SaveFile));
                 }
@@ -116,6 +118,11 @@ namespace CALVADOR.Library.Download
                 
                 Utility.Utils.DebugDump(string.Format("下载{0}失败.", m_downloadParam.Url));
                 Utility.Utils.DebugDump(string.Format("\r\n{0},{1}\r\n{2}",e.Status,(e.Response!=null?((HttpWebResponse)e.Response).StatusCode.ToString():string.Empty), e.ToString()));
+                // 释放错误应答,归还连接
+                if (e.Response != null)
+                {
+                    e.Response.Close();
+                }
             }
             catch (Exception e)
             {
@@ -126,6 +133,14 @@ namespace CALVADOR.Library.Download
                     DownloadFailed(this, new DownloadFailedEventArgs(m_downloadParam, WebExceptionStatus.ProtocolError, HttpStatusCode.NotFound));
                 }
                 Utility.Utils.DebugDump(string.Format("Exception:下载{0}失败\r\n{1}", m_downloadParam.ToString(), e.ToString()));
+            }
+            finally
+            {
+                // 关闭应答及其流,归还连接
+                if (resp != null)
+                {
+                    resp.Close();
+                }
             }
         }
     }
