@@ -104,6 +104,12 @@ namespace CALVADOR.Library.Tests
                 Assert.Equal(pointer, APIsWndProc.SetWindowLong(form.Handle, GWL_WNDPROC, old));
                 Assert.Equal(old.ToInt32(), APIsWndProc.GetWindowLong(form.Handle, GWL_WNDPROC));
                 GC.KeepAlive(proc);
+
+                // A WndProc is called the same way, with all four arguments.
+                APIsWndProc.WndProc handler = delegate(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam) { return msg + 1; };
+                old = APIsWndProc.SetWindowLong(form.Handle, GWL_WNDPROC, handler);
+                Assert.Equal(0x0011, APIsWndProc.CallWindowProc(APIsWndProc.SetWindowLong(form.Handle, GWL_WNDPROC, old), form.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero));
+                GC.KeepAlive(handler);
             }
         }
 

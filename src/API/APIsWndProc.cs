@@ -35,7 +35,11 @@ namespace CALVADOR.Library.API
 		[DllImport("user32.dll", EntryPoint = "DefWindowProc")]
 		public static extern int DefWindowProc(IntPtr Handle, int Msg, IntPtr WParam, IntPtr LParam);
 
-		public delegate void WndProc(ref System.Windows.Forms.Message m);
+		/// <summary>
+		/// A window procedure: Windows calls it with the window, message and both parameters, and
+		/// receives its return value.
+		/// </summary>
+		public delegate int WndProc(IntPtr hWnd, int Msg, IntPtr WParam, IntPtr LParam);
 		
 		/// <summary>
 		/// Signature matches a native window procedure, so its return value is what Windows
