@@ -61,6 +61,16 @@ namespace CALVADOR.Library.Tests
                 Assert.True(result.GetPixel(70, 75).R < 10);
             }
 
+            // The alpha sets how strongly the mark shows.
+            string white = Draw("white.png", 20, 10, Color.White, ImageFormat.Png);
+            string faint = Path.Combine(dir, "faint.jpg"), strong = Path.Combine(dir, "strong.jpg");
+            Assert.True(UtilityTool.MakeWaterImage(source, white, faint, 4, 10));
+            Assert.True(UtilityTool.MakeWaterImage(source, white, strong, 4, 100));
+            using (Bitmap a = new Bitmap(faint), b = new Bitmap(strong))
+            {
+                Assert.True(b.GetPixel(90, 75).R > a.GetPixel(90, 75).R + 50);
+            }
+
             string png = Draw("photo.png", 100, 80, Color.Black, ImageFormat.Png);
             Assert.False(UtilityTool.MakeWaterImage(png, mark, save, 4, 50));
             Assert.False(UtilityTool.MakeWaterImage(source + ".none", mark, save, 4, 50));

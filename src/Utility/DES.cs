@@ -26,12 +26,15 @@ namespace CALVADOR.Library.Utility
 			byte[] rgbKey = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
 			byte[] rgbIV = Keys;
 			byte[] inputByteArray = Encoding.UTF8.GetBytes(encryptString);
-			DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider();
 			MemoryStream mStream = new MemoryStream();
-			CryptoStream cStream = new CryptoStream(mStream, dCSP.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
-			cStream.Write(inputByteArray, 0, inputByteArray.Length);
-			cStream.FlushFinalBlock();
-			return Convert.ToBase64String(mStream.ToArray());
+			using (DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider())
+			using (ICryptoTransform transform = dCSP.CreateEncryptor(rgbKey, rgbIV))
+			using (CryptoStream cStream = new CryptoStream(mStream, transform, CryptoStreamMode.Write))
+			{
+				cStream.Write(inputByteArray, 0, inputByteArray.Length);
+				cStream.FlushFinalBlock();
+				return Convert.ToBase64String(mStream.ToArray());
+			}
 		}
 
 		/// <summary>
@@ -49,12 +52,15 @@ namespace CALVADOR.Library.Utility
 				byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey);
 				byte[] rgbIV = Keys;
 				byte[] inputByteArray = Convert.FromBase64String(decryptString);
-				DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider();
 				MemoryStream mStream = new MemoryStream();
-				CryptoStream cStream = new CryptoStream(mStream, DCSP.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
-				cStream.Write(inputByteArray, 0, inputByteArray.Length);
-				cStream.FlushFinalBlock();
-				return Encoding.UTF8.GetString(mStream.ToArray());
+				using (DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider())
+				using (ICryptoTransform transform = DCSP.CreateDecryptor(rgbKey, rgbIV))
+				using (CryptoStream cStream = new CryptoStream(mStream, transform, CryptoStreamMode.Write))
+				{
+					cStream.Write(inputByteArray, 0, inputByteArray.Length);
+					cStream.FlushFinalBlock();
+					return Encoding.UTF8.GetString(mStream.ToArray());
+				}
 			}
 			catch
 			{

@@ -47,18 +47,18 @@ namespace CALVADOR.Library.Utility
 	    bool f = true;          
 	    //截取文件扩展名
 	    FileInfo fInfo = new FileInfo(sourceFile);
-	    // The extension keeps its case, so ".JPG" does not match the lowercase cases and falls
-	    // back to JPEG.
-	    string ext = fInfo.Extension; 
+	    // The extension is lowered, so ".PNG" is saved as PNG too.
+	    string ext = fInfo.Extension.ToLower(); 
 	    //加载源文件
 	    Bitmap img = new Bitmap(sourceFile);
 	    // GetThumbnailImage requires this delegate; it is never called, so it always returns
 	    // false.
 	    Image.GetThumbnailImageAbort callb = new Image.GetThumbnailImageAbort(ThumbnailCallBack);
 	    //开始裁剪
-	    Image imgNew = img.GetThumbnailImage(width, height, callb, IntPtr.Zero);
+	    Image imgNew = null;
 	    try
 	    {
+	      imgNew = img.GetThumbnailImage(width, height, callb, IntPtr.Zero);
 	      //写入新文件
 	      imgNew.Save(saveFile, GetImageType(ext));     
 	    }
@@ -69,7 +69,7 @@ namespace CALVADOR.Library.Utility
 	    }	    
 	    finally{
 	      //释放资源
-	      imgNew.Dispose(); 
+	      if(imgNew != null) imgNew.Dispose(); 
 	      // The source bitmap keeps the file locked until disposed, so saving over the source only
 	      // works after this line runs.
 	      img.Dispose();
@@ -82,7 +82,7 @@ namespace CALVADOR.Library.Utility
     /// </summary>
     private ImageFormat GetImageType(string strType)
     {
-      // Unknown extensions, and ".tif", are saved as JPEG whatever the file name says.
+      // Unknown extensions are saved as JPEG whatever the file name says.
       switch (strType){
         case ".jpg" :
           return ImageFormat.Jpeg;
@@ -92,6 +92,7 @@ namespace CALVADOR.Library.Utility
           return ImageFormat.Gif;
         case ".bmp" :
           return ImageFormat.Bmp;
+        case ".tif" :
         case ".tiff" :
           return ImageFormat.Tiff;
         case ".ico" :

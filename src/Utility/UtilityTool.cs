@@ -160,20 +160,24 @@ namespace CALVADOR.Library.Utility
 			if(objFileInfo.Extension.ToLower() != ".jpg" && objFileInfo.Extension.ToLower() != ".jpeg")
 				return false;
 
+			FileStream fs = null;
+			Bitmap picture = null;
+			Bitmap waterMarkPicture = null;
+			Graphics g = null;
 			try
 			{
-				FileStream fs  = new FileStream(sourceFile,FileMode.Open,FileAccess.Read);
-				Bitmap picture = new Bitmap(fs);
+				fs  = new FileStream(sourceFile,FileMode.Open,FileAccess.Read);
+				picture = new Bitmap(fs);
 				int pictureWidth   = picture.Width;
 				int pictureHeight  = picture.Height;
 
 				//读取水印图片 
-				Bitmap waterMarkPicture = new Bitmap(waterMarkFile);
+				waterMarkPicture = new Bitmap(waterMarkFile);
 				int waterMarkWidth      = waterMarkPicture.Width;
 				int waterMarkHeight     = waterMarkPicture.Height;
 
 				//获取Graphic类 
-				Graphics g =  Graphics.FromImage(picture);
+				g =  Graphics.FromImage(picture);
 
 				// 添加水印的起始点的坐标
 				int X1 = 0;
@@ -261,36 +265,41 @@ namespace CALVADOR.Library.Utility
 					Y2 = pictureHeight;
 				}
 
-				for (int i=1; i<X2; i++)
+				for (int i=0; i<X2; i++)
 				{ 
-					for (int j=1; j<Y2; j++)
+					for (int j=0; j<Y2; j++)
 					{
 						// 进行淡化处理 
 						int r,g1,b;
-						D = alpha;
 						r = waterMarkPicture.GetPixel(i,j).R;
 						g1= waterMarkPicture.GetPixel(i,j).G;
 						b = waterMarkPicture.GetPixel(i,j).B;
-						D = 70;
 
 						if(r+25 < 255) r +=25;
 						if(g1+25 < 255) g1 +=25;
 						if(b+25 < 255) b +=25;
-						g.DrawEllipse(new Pen(new SolidBrush(Color.FromArgb(D,r,g1,b))),X1 + i,Y1 + j,1,1); 
+						using (SolidBrush brush = new SolidBrush(Color.FromArgb(D,r,g1,b)))
+						using (Pen pen = new Pen(brush))
+						{
+							g.DrawEllipse(pen,X1 + i,Y1 + j,1,1); 
+						}
 					}
 				}
 
 				g.Save(); 
 				picture.Save(saveFile, System.Drawing.Imaging.ImageFormat.Jpeg); 
-				g.Dispose();
-				picture.Dispose();
-				waterMarkPicture.Dispose();
-				fs.Close();
 				return true;
 			}
 			catch
 			{
 				return false;
+			}
+			finally
+			{
+				if(g != null) g.Dispose();
+				if(picture != null) picture.Dispose();
+				if(waterMarkPicture != null) waterMarkPicture.Dispose();
+				if(fs != null) fs.Close();
 			}
 		}
 
