@@ -133,7 +133,7 @@ namespace CALVADOR.Library.Web.TextEditorControl
         /// </summary>
         protected override void OnInit(EventArgs e)
         {
-            string Form = GetFormClientID();
+            GetFormClientID();
             base.OnInit(e);
         }
         protected override void OnLoad(EventArgs e)
