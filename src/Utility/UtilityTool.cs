@@ -80,12 +80,9 @@ namespace CALVADOR.Library.Utility
 			object[] bytes = CreateRegionCode(nLength);
     
 			StringBuilder sb = new StringBuilder(nLength); 
-			string str = string.Empty;
 			for (int i = 0; i < bytes.Length; i++)
 			{
-				str = string.Empty;
-				str = gb.GetString((byte[])Convert.ChangeType(bytes[i],typeof(byte[])));
-				sb.Append(str);
+				sb.Append(gb.GetString((byte[])bytes[i]));
 			}
     
 			return sb.ToString();
@@ -119,7 +116,7 @@ namespace CALVADOR.Library.Utility
 				byte byte1 = Convert.ToByte((str_r1 + str_r2), 16);
 				byte byte2 = Convert.ToByte((str_r3 + str_r4), 16);
 				byte[] utf8tmp = {byte1, byte2};
-				bytes.SetValue((object)utf8tmp, i);
+				bytes.SetValue(utf8tmp, i);
 			}
     
 			return bytes;
