@@ -44,7 +44,6 @@ namespace CALVADOR.Library.Utility
 	    if(!File.Exists(sourceFile)){
 	      throw new Exception("源文件不存在！");
 	    }
-	    bool f = true;          
 	    //截取文件扩展名
 	    FileInfo fInfo = new FileInfo(sourceFile);
 	    // The extension is lowered, so ".PNG" is saved as PNG too.
@@ -74,7 +73,7 @@ namespace CALVADOR.Library.Utility
 	      // works after this line runs.
 	      img.Dispose();
 	    }        
-	    return f;
+	    return true;
     }
     
     /// <summary>
